@@ -59,7 +59,7 @@ public static class Program
     // Plays FRAMES [Axis=value ...] [mouse=X,Y], and tells what is seen
     public static string Play(string line)
     {
-        // the mouse's X and Y go in as the axes mouse and mouseY
+        // mouse=X,Y goes in as the axes mouse and mouseY
         string[] words = line.Replace(",", " mouseY=").Split(' ');
         Input.axes = words[1..].Select(w => w.Split('=')).ToDictionary(pair => pair[0], pair => float.Parse(pair[1]));
         Input.mouseHeld = Input.axes.ContainsKey("mouse");
@@ -68,7 +68,7 @@ public static class Program
         {
             Engine.Frame();
         }
-        return $"player {Show(launcher.transform.position)} {launcher.transform.Angle:0}deg velocity {Show(launcher.GetComponent<Rigidbody2D>().velocity)}"
+        return $"player {Show(launcher.transform.position)} {launcher.transform.Angle:0}deg z {launcher.transform.position.z:0} velocity {Show(launcher.GetComponent<Rigidbody2D>().velocity)}"
             + $" launching {launcher.launching} grabbing {launcher.grabbing} | hands "
             + string.Join(" ", UnityEngine.Object.FindObjectsOfType<Grabber>().Select(h => $"{h.collidingWithWall}/{h.grabbing}")) + " | slider "
             + (slider.gameObject.activeSelf ? $"{slider.value:0.00} aim {slider.transform.Angle:0}deg" : "hidden") + $" | camera {Show(Camera.main.transform.position)}";

@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine: what the scripts call, and Engine for the host.
-// 2D only; no gravity, collisions, joints or rendering.
+// A plain stand-in for Unity in 2D: what the scripts call, and Engine for the host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,6 +35,7 @@ public static class Mathf
     public static float Abs(float f) => MathF.Abs(f);
     public static float Sin(float f) => MathF.Sin(f);
     public static float Cos(float f) => MathF.Cos(f);
+    public static float Asin(float f) => MathF.Asin(f);
 }
 
 public static class Time { public const float deltaTime = 1 / 60f; }

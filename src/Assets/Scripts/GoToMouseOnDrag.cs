@@ -18,6 +18,6 @@ public class GoToMouseOnDrag : MonoBehaviour
 
     void OnMouseDrag()
     {
-        transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        transform.position = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
     }
 }

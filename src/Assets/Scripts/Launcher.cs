@@ -99,7 +99,7 @@ public class Launcher : MonoBehaviour
     public void Launch(float power, float rotatez)
     {
         Debug.Log(rotatez);
-        GetComponent<Rigidbody2D>().velocity = new Vector2(power * powerMultiplier * Mathf.Cos(2 * rotatez + Mathf.PI / 2), power * powerMultiplier * Mathf.Sin(2 * rotatez + Mathf.PI / 2));
+        GetComponent<Rigidbody2D>().velocity = new Vector2(power * powerMultiplier * Mathf.Cos(2 * Mathf.Asin(rotatez) + Mathf.PI / 2), power * powerMultiplier * Mathf.Sin(2 * Mathf.Asin(rotatez) + Mathf.PI / 2));
         launchSlider.gameObject.SetActive(false);
         
         Ungrab();
