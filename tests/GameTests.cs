@@ -1,7 +1,7 @@
 using Xunit;
 using static Program;
 
-// Each job: lines played on the game's scene, and what each shows
+// Each row: lines played on the game's scene, and what each shows
 public class GameTests
 {
     // Full power, straight up
